@@ -8,7 +8,7 @@ public class GameTests
 {
     static GameObject Player { get { return GameObject.Find("Player"); } }
     static Rigidbody2D Ship { get { return Player.GetComponent<Rigidbody2D>(); } }
-    static Vector3 Camera(string name) { return GameObject.Find(name).transform.position; }
+    static Vector3 Position(string name) { return GameObject.Find(name).transform.position; }
 
     static Vector2 Pull(Vector2 position)
     {
@@ -120,25 +120,25 @@ public class GameTests
         {
             Ship.velocity = velocity;
             Program.Run(1);
-            Assert.Equal(Player.transform.position.x + leadX, Camera("Main Camera").x, 1);
-            Assert.Equal(Player.transform.position.y + leadY, Camera("Main Camera").y, 1);
+            Assert.Equal(Player.transform.position.x + leadX, Position("Main Camera").x, 1);
+            Assert.Equal(Player.transform.position.y + leadY, Position("Main Camera").y, 1);
         }
         Program.Run(1, "up");
-        Assert.Equal(-198f, Camera("Main Camera").z, 3);
+        Assert.Equal(-198f, Position("Main Camera").z, 3);
         CameraMovement movement = GameObject.Find("Main Camera").GetComponent<CameraMovement>();
         movement.zoomAmount = -499;
         Program.Run(1, "down");
-        Assert.Equal(-500f, Camera("Main Camera").z);
+        Assert.Equal(-500f, Position("Main Camera").z);
         movement.zoomAmount = -141;
         Program.Run(1, "up");
-        Assert.Equal(-140f, Camera("Main Camera").z);
+        Assert.Equal(-140f, Position("Main Camera").z);
     }
 
     [Fact]
     public void PipCameraSitsOverTheShipFarBehind()
     {
         Program.Run(1);
-        Assert.Equal(new Vector3(Player.transform.position.x, Player.transform.position.y, -1000), Camera("PIP Camera"));
+        Assert.Equal(new Vector3(Player.transform.position.x, Player.transform.position.y, -1000), Position("PIP Camera"));
     }
 
     [Fact]
@@ -153,7 +153,7 @@ public class GameTests
             star.transform.position = new Vector3(5000, 5000, 0);
         }
         Program.Run(1);
-        Vector2 camera = Camera("Main Camera");
+        Vector2 camera = Position("Main Camera");
         Assert.All(stars, star =>
         {
             Vector2 offset = (Vector2)star.transform.position - camera;
