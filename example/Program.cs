@@ -76,13 +76,18 @@ public static class Program
     {
         Input.axes.Clear();
         Input.held.Clear();
+        Input.down.Clear();
         foreach (string key in keys)
         {
-            Input.axes[keyMap[key].name] = Input.GetAxis(keyMap[key].name) + keyMap[key].value;
-            Input.held.Add(keyMap[key].name);
+            (string name, float value) = keyMap[key];
+            Input.axes[name] = Input.GetAxis(name) + value;
+            Input.held.Add(name);
             Input.held.Add(key);
         }
-        Input.down = firstFrame ? new HashSet<string>(Input.held) : new HashSet<string>();
+        if (firstFrame)
+        {
+            Input.down.UnionWith(Input.held);
+        }
     }
 
     public static void Run(int frames, params string[] keys)
