@@ -19,7 +19,7 @@ public class Planet : MonoBehaviour {
             // Skips the planet's own body so it never divides by a zero distance to itself.
             if (rigids[i].gameObject != gameObject)
             {
-                Vector2 vect = new Vector3(transform.position.x - rigids[i].transform.position.x, transform.position.y - rigids[i].transform.position.y);
+                Vector2 vect = new Vector2(transform.position.x - rigids[i].transform.position.x, transform.position.y - rigids[i].transform.position.y);
                 // Inverse-square pull: at distance 10 with mass 200 the force is 2.
                 rigids[i].AddForce(vect.normalized * mass / (vect.sqrMagnitude));
             }

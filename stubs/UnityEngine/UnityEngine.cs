@@ -75,7 +75,7 @@ namespace UnityEngine
             get
             {
                 double angle = eulerAngles.z * System.Math.PI / 180;
-                return new Vector3(-(float)System.Math.Sin(angle), (float)System.Math.Cos(angle));
+                return new Vector3(-(float)System.Math.Sin(angle), (float)System.Math.Cos(angle), 0);
             }
         }
     }
@@ -216,8 +216,6 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
         }
-
-        public Vector3(float x, float y) : this(x, y, 0) { }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
